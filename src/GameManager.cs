@@ -55,20 +55,19 @@ public class GameManager : MonoBehaviour
 	bool gameOFF;
 	void Update()
 	{
-		// Both flags stay set, so a new coroutine starts every frame until timeScale hits 0 and
-		// the panels come up.
-		if (isGameOver) {
+		if (isGameOver && !gameOFF) {
+			gameOFF = true;
 			GameOverFunc (5);
 		}
-		else if (isLevelComplete) {
+		else if (isLevelComplete && !gameOFF) {
+			gameOFF = true;
 			levelComplete (2);
 		}
 		coinsText.text = Preferences.Instance.Coins.ToString();
 	}
 		
 	public void Hulk(){
-		// Uses selectedPlayer - 1 while Start uses selectedPlayer, so Itemselected 0 throws here.
-		Players [selectedPlayer - 1].SetActive (true);
+		Players [selectedPlayer].SetActive (true);
 		Controlfreak.SetActive (true);
 	}
 	public void btn_Next(){
@@ -90,12 +89,11 @@ public class GameManager : MonoBehaviour
 		GamePlayPanel.SetActive (false);
 		Controlfreak.SetActive (false);
 		AudioListener.pause = true;
+		Time.timeScale = 0;
 	}
 
 	public void btn_resume(){
 		Controlfreak.SetActive (true);
-		// Pausing never sets timeScale to 0, so this only undoes the 0 set by the end-of-level
-		// screens.
 		Time.timeScale = 1;
 		pausePanel.SetActive (false);
 		GamePlayPanel.SetActive (true);

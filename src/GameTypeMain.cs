@@ -27,8 +27,7 @@ public class GameTypeMain : MonoBehaviour {
         // dropped.
         Preferences.Instance.Days = 3;
         Preferences.Instance.CurrentDays = 0;
-        // Shows panel 0, the one BtnHard shows, although Days was just set to Normal's 3.
-        DiscPanel[0].SetActive(true);
+        DiscPanel[1].SetActive(true);
     }
 
     // Update is called once per frame
