@@ -13,7 +13,7 @@ namespace UnityEngine {
 	public class HeaderAttribute : Attribute { public HeaderAttribute (string header) {} }
 	public class SerializeFieldAttribute : Attribute {}
 	public enum KeyCode { Escape }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 	public class AudioClip { public string name; }
 	public class WaitForSeconds { public float seconds; public WaitForSeconds (float seconds) { this.seconds = seconds; } }
 
@@ -88,7 +88,7 @@ namespace UnityEngine {
 		public static string Path = "PlayerPrefs.txt";
 		static Dictionary<string, int> Read () => !File.Exists (Path) ? new Dictionary<string, int> () :
 			File.ReadAllLines (Path).Where (l => l.Contains ('=')).Select (l => l.Split ('=')).ToDictionary (p => p[0].Trim (), p => int.Parse (p[1]));
-		public static int GetInt (string key, int defaultValue = 0) => Read ().TryGetValue (key, out var v) ? v : defaultValue;
+		public static int GetInt (string key) => Read ().TryGetValue (key, out var v) ? v : 0;
 		public static void SetInt (string key, int value) {
 			var all = Read ();
 			all[key] = value;
