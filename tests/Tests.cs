@@ -7,13 +7,13 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// Each job driven as the example drives it: its scenes, its lines, one frame after each line.
-public class Jobs {
+// Each test drives the game as the example does: its scenes, its lines, one frame after each line.
+public class GameTests {
 	readonly StringWriter log = new StringWriter ();
 	readonly Preferences P = Preferences.Instance;
 	const string Market = "market://details?id=com.samplestudio.game", LevelUI = "-GamePlayPanel -BloodFactor -Controlfreak -throwInjectioUI";
 
-	public Jobs () {
+	public GameTests () {
 		PlayerPrefs.Path = Path.GetTempFileName ();
 		System.Console.SetOut (log);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
