@@ -10,7 +10,7 @@ using Xunit;
 // Each test drives the game as the example does: its scenes, its lines, one frame after each line.
 public class GameTests {
 	readonly StringWriter log = new StringWriter ();
-	readonly Preferences P = Preferences.Instance;
+	readonly Preferences Prefs = Preferences.Instance;
 	const string Market = "market://details?id=com.samplestudio.game", LevelUI = "-GamePlayPanel -BloodFactor -Controlfreak -throwInjectioUI";
 
 	public GameTests () {
@@ -23,18 +23,18 @@ public class GameTests {
 	}
 
 	static void Do (string lines) { foreach (var l in lines.Split (", ")) Host.Do (l); }
-	static GameObject O (string name) => Engine.Objects.Find (o => o.name == name);
+	static GameObject Find (string name) => Engine.Objects.Find (o => o.name == name);
 	// Names are shown objects, or hidden ones when they start with '-'.
-	static void Shown (string names) { foreach (var n in names.Split (' ')) Assert.True (O (n.TrimStart ('-')).activeSelf != n.StartsWith ('-'), n); }
+	static void Shown (string names) { foreach (var n in names.Split (' ')) Assert.True (Find (n.TrimStart ('-')).activeSelf != n.StartsWith ('-'), n); }
 	static string Text (string name) => Engine.Components.OfType<Text> ().Single (t => t.gameObject.name == name).text;
 
 	[Fact]
 	public void MenuStartShowsCoinsEachFrameAndRunsTime () {
-		P.Coins = 250; Time.timeScale = 0; AudioListener.pause = true;
+		Prefs.Coins = 250; Time.timeScale = 0; AudioListener.pause = true;
 		Engine.Load ("MainMenu");
 		Assert.Equal ("$ 250", Text ("TotalCoins"));
 		Assert.True (Time.timeScale == 1 && !AudioListener.pause);
-		P.Coins = 300;
+		Prefs.Coins = 300;
 		Engine.Frame ();
 		Assert.Equal ("$ 300", Text ("TotalCoins"));
 	}
@@ -43,7 +43,7 @@ public class GameTests {
 	public void EscapeAsksToRateUntilRatedThenToExitOnlyOnTheMenu () {
 		Do ("Escape");
 		Shown ("rate_Us_Panel -exit_Panel");
-		P.RateUs = 1;
+		Prefs.RateUs = 1;
 		Do ("btn_rate_no, Escape");
 		Shown ("exit_Panel -rate_Us_Panel");
 		Do ("btn_Exit_No, btn_help, Escape");
@@ -66,7 +66,7 @@ public class GameTests {
 		Assert.Equal ("https://play.google.com/store/apps/developer?id=Sample+Studio", Engine.Url);
 		Do ("btn_Rate_Us");
 		Assert.Equal (Market, Engine.Url);
-		Assert.Equal (1, P.RateUs);
+		Assert.Equal (1, Prefs.RateUs);
 		Shown ("-NoInternetConnect");
 	}
 
@@ -80,7 +80,7 @@ public class GameTests {
 			Shown ("-NoInternetConnect");
 		}
 		Assert.Null (Engine.Url);
-		Assert.Equal (0, P.RateUs);
+		Assert.Equal (0, Prefs.RateUs);
 	}
 
 	[Fact]
@@ -91,7 +91,7 @@ public class GameTests {
 		Do ("Escape, btn_rate_yes");
 		Shown ("-rate_Us_Panel");
 		Assert.Equal (Market, Engine.Url);
-		Assert.Equal (1, P.RateUs);
+		Assert.Equal (1, Prefs.RateUs);
 	}
 
 	[Fact]
@@ -126,9 +126,9 @@ public class GameTests {
 
 	[Fact]
 	public void GameTypeStartsOnNormal () {
-		P.Days = 4; P.CurrentDays = 2;
+		Prefs.Days = 4; Prefs.CurrentDays = 2;
 		Engine.Load ("MainMenu");
-		Assert.True (P.Days == 3 && P.CurrentDays == 0);
+		Assert.True (Prefs.Days == 3 && Prefs.CurrentDays == 0);
 		Shown ("-DiscPanel[0] DiscPanel[1] -DiscPanel[2]");
 	}
 
@@ -137,37 +137,37 @@ public class GameTests {
 		foreach (var (click, days, panels) in new[] { ("BtnHard", 2, "DiscPanel[0] -DiscPanel[1] -DiscPanel[2]"),
 			("BtnNormal", 3, "-DiscPanel[0] DiscPanel[1] -DiscPanel[2]"), ("BtnEasy", 4, "-DiscPanel[0] -DiscPanel[1] DiscPanel[2]") }) {
 			Do (click);
-			Assert.Equal (days, P.Days);
+			Assert.Equal (days, Prefs.Days);
 			Shown (panels);
 		}
 	}
 
 	[Fact]
 	public void FreeModeLoadsTheLevel () {
-		var loading = O ("LoadingPanel");
+		var loading = Find ("LoadingPanel");
 		Do ("BtnFreeMode");
-		Assert.True (loading.activeSelf && P.GameMode == 1);
+		Assert.True (loading.activeSelf && Prefs.GameMode == 1);
 		Assert.Equal ("GamePlay", Engine.Scene);
 	}
 
 	[Fact]
 	public void ChallengeModeOpensLevelSelection () {
-		O ("GameTypePanel").SetActive (true);
+		Find ("GameTypePanel").SetActive (true);
 		Do ("BtnChallengeMode");
-		Assert.Equal (2, P.GameMode);
+		Assert.Equal (2, Prefs.GameMode);
 		Shown ("LeveSelectionPanel -GameTypePanel");
 	}
 
 	[Fact]
 	public void BackShowsTheMenu () {
-		O ("GameTypePanel").SetActive (true);
+		Find ("GameTypePanel").SetActive (true);
 		Do ("btn_help, BtnBack");
 		Shown ("MainMenu -GameTypePanel");
 	}
 
 	[Fact]
 	public void ContinueShowsTipsThenLoading () {
-		O ("GameTypePanel").SetActive (true);
+		Find ("GameTypePanel").SetActive (true);
 		Do ("Btn_Conti_Mode");
 		Shown ("-GameTypePanel tipsPanel -LoadingPanel");
 		Do ("Btn_Conti_Tips");
@@ -177,13 +177,13 @@ public class GameTests {
 	[Fact]
 	public void FreeModeVideoRewardUnlocksFreeMode () {
 		Do ("FreeModeVideoSuccess");
-		Assert.Equal (1, P.FreeModeVideo);
+		Assert.Equal (1, Prefs.FreeModeVideo);
 		Shown ("btnFreeMode -btnFreeModeVideo");
 	}
 
 	[Fact]
 	public void LevelStartShowsTheSelectedPlayerAndCoins () {
-		P.Itemselected = 1; P.Coins = 70;
+		Prefs.Itemselected = 1; Prefs.Coins = 70;
 		GameManager.isGameOver = GameManager.isLevelComplete = AudioListener.pause = true;
 		Time.timeScale = 0;
 		Engine.Load ("GamePlay");
@@ -191,7 +191,7 @@ public class GameTests {
 		Assert.False (GameManager.isGameOver || GameManager.isLevelComplete || AudioListener.pause);
 		Assert.Equal (1, Time.timeScale);
 		Assert.Equal ("70", Text ("coinsText"));
-		P.Coins = 80;
+		Prefs.Coins = 80;
 		Engine.Frame ();
 		Assert.Equal ("80", Text ("coinsText"));
 	}
@@ -234,44 +234,44 @@ public class GameTests {
 	public void NextAndSkipVideoRaiseTheLevelAndReload () {
 		Engine.Load ("GamePlay");
 		foreach (var (click, level) in new[] { ("btn_Next", 1), ("SuccessSkipVideo", 2) }) {
-			var old = O ("GameManager");
+			var old = Find ("GameManager");
 			Do (click);
-			Assert.Equal (level, P.Level);
+			Assert.Equal (level, Prefs.Level);
 			Assert.Equal ("GamePlay", Engine.Scene);
-			Assert.NotSame (old, O ("GameManager"));
+			Assert.NotSame (old, Find ("GameManager"));
 		}
 	}
 
 	[Fact]
 	public void ReplayReloadsAndMainMenuLeaves () {
 		Engine.Load ("GamePlay");
-		var old = O ("GameManager");
+		var old = Find ("GameManager");
 		Do ("btn_Replay");
-		Assert.NotSame (old, O ("GameManager"));
+		Assert.NotSame (old, Find ("GameManager"));
 		Do ("btn_MainMenu");
 		Assert.Equal ("MainMenu", Engine.Scene);
-		Assert.Equal (0, P.Level);
+		Assert.Equal (0, Prefs.Level);
 	}
 
 	[Fact]
 	public void RatePromptOnLevelComplete () {
 		Engine.Load ("GamePlay");
-		O ("RateUsPanel").SetActive (true);
+		Find ("RateUsPanel").SetActive (true);
 		Do ("btnRateLatter");
 		Shown ("-RateUsPanel LevelComplete");
-		Assert.True (AudioListener.pause && Engine.Url == null && P.RateUs == 0);
-		O ("RateUsPanel").SetActive (true);
+		Assert.True (AudioListener.pause && Engine.Url == null && Prefs.RateUs == 0);
+		Find ("RateUsPanel").SetActive (true);
 		Do ("btn_Rate");
 		Shown ("-RateUsPanel LevelComplete");
 		Assert.Equal (Market, Engine.Url);
-		Assert.Equal (1, P.RateUs);
+		Assert.Equal (1, Prefs.RateUs);
 	}
 
 	[Fact]
 	public void HulkShowsTheFirstPlayer () {
 		Engine.Load ("GamePlay");
-		O ("Players[0]").SetActive (false);
-		O ("Controlfreak").SetActive (false);
+		Find ("Players[0]").SetActive (false);
+		Find ("Controlfreak").SetActive (false);
 		Do ("Hulk");
 		Shown ("Players[0] Controlfreak");
 	}
@@ -279,7 +279,7 @@ public class GameTests {
 	[Fact]
 	public void CameraCirclesThePlayerInGameTime () {
 		Engine.Load ("GamePlay");
-		var cam = O ("MMHulkCamera").transform;
+		var cam = Find ("MMHulkCamera").transform;
 		for (int i = 0; i < 30; i++) Engine.Frame ();
 		Assert.Equal (10, cam.position.x, 3);
 		Assert.Equal (0, cam.position.z, 3);
@@ -291,7 +291,7 @@ public class GameTests {
 	[Fact]
 	public void PreferencesLastInThePrefsFile () {
 		var all = typeof (Preferences).GetProperties ();
-		for (int i = 0; i < all.Length; i++) all[i].SetValue (P, i + 5);
+		for (int i = 0; i < all.Length; i++) all[i].SetValue (Prefs, i + 5);
 		var lines = File.ReadAllLines (PlayerPrefs.Path);
 		for (int i = 0; i < all.Length; i++) Assert.Contains (all[i].Name + "=" + (i + 5), lines);
 	}
